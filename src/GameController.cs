@@ -2,15 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum GameState {
-	Init,
-	Start,
-	Story,
-	Play,
-	Clear,
-	Dead
-}
-
 public class GameController : MonoBehaviour {
 
 	private static GameController _instance = null;
@@ -103,12 +94,12 @@ public class GameController : MonoBehaviour {
 		}
 	}
 
-	public void MovePreviousRoom(int moveRoomCount, vv_Handler handler) {
+	public void MovePreviousRoom(int moveRoomCount, vv_Handler handler = null) {
 		// No bounds check; callers must keep the room number valid for the camera.
 		curRoom = curRoom - moveRoomCount;
 		StartCoroutine(MoveRoom(handler));
 	}
-	public void MoveNextRoom(int moveRoomCount, vv_Handler handler) {
+	public void MoveNextRoom(int moveRoomCount, vv_Handler handler = null) {
 		curRoom = curRoom + moveRoomCount;
 		StartCoroutine(MoveRoom(handler));
 	}

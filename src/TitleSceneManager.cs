@@ -32,7 +32,7 @@ public class TitleSceneManager : MonoBehaviour
         // Title art is picked by language: index 0 Korean, 1 Japanese, 2 both Chinese forms, 3
         // French, 4 German, 5 Spanish, 6 Portuguese, 7 Russian, 8 English. Any other language
         // keeps the sprite set on the Image.
-        if (UserData.language == Language.Korean)
+        if (UserData.language == Language.Korea)
         {
             m_ImageBg.sprite = m_ImageBgList[0];
         }

@@ -40,7 +40,7 @@ public class UI_AskPopup : UI
     private event vv_Handler firstButtonHandler;
     private event vv_Handler secondButtonHandler;
 
-    public void Show(AskPopupType type, vv_Handler firstButtonHandler, vv_Handler secondButtonHandler)
+    public void Show(AskPopupType type, vv_Handler firstButtonHandler, vv_Handler secondButtonHandler = null)
     {
         m_type = type;
 

@@ -157,7 +157,7 @@ public class UserData
     /// If b_addAfterClear is true, every handler already registered is replaced. Otherwise the
     /// handler is appended, so registering the same one twice calls it twice.
     /// </summary>
-    public static void RegisterCoinCountHandler(vv_Handler handler, bool b_addAfterClear)
+    public static void RegisterCoinCountHandler(vv_Handler handler, bool b_addAfterClear = false)
     {
         if(b_addAfterClear)
         {
@@ -168,7 +168,7 @@ public class UserData
             coinCount_handler += handler;
         }
     }
-    public static void RegisterTicketCountHandler(vv_Handler handler, bool b_addAfterClear)
+    public static void RegisterTicketCountHandler(vv_Handler handler, bool b_addAfterClear = false)
     {
         if(b_addAfterClear)
         {

@@ -62,7 +62,7 @@ public class AdsManager {
         }
     }
 
-    public void ShowRewardAd (vv_Handler closeRewardAdHandler, bool b_isQuestReward) {
+    public void ShowRewardAd (vv_Handler closeRewardAdHandler, bool b_isQuestReward = false) {
         // Only one close callback is kept; a later ShowRewardAd replaces it before the earlier one
         // fires.
         closedRewardAdHandler = closeRewardAdHandler;
