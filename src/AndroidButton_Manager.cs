@@ -6,9 +6,12 @@ public class AndroidButton_Manager : MonoBehaviour {
 
     void Update () {
         if (Input.GetKeyDown (KeyCode.Escape)) {
-            // The exit prompt is only offered when no other panel is open, and those panels handle
-            // Escape themselves.
-            if (GameObject.Find("Panel_attendance") == null &&
+            // The newest registered panel closes first; the exit prompt is only offered when no
+            // other panel is open.
+            if (BackButtonController.IsExistRegisteredShowingUI()) {
+                BackButtonController.CloseCurrentShowingUI();
+            }
+            else if (GameObject.Find("Panel_attendance") == null &&
                 GameObject.Find ("Panel_shop") == null &&
                 GameObject.Find ("Panel_quest") == null &&
                 GameObject.Find ("Panel_option") == null &&

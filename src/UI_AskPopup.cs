@@ -168,9 +168,9 @@ public class UI_AskPopup : UI
 
     /// <summary>
     /// Returns whether at least one of the item for this popup type is owned. With _isUse it also
-    /// spends one and updates the count shown. Other types return false.
+    /// spends one, updates the count shown and advances the item's quests. Other types return false.
     /// </summary>
-    public bool Get_UseItemCount(bool _isUse = true)
+    public bool Get_UseItemCount(bool _isUse = false)
     {
         if (m_type == AskPopupType.useShield)
         {
@@ -180,6 +180,8 @@ public class UI_AskPopup : UI
                 {
                     UserData.shield--;
                     ItemCount_text.text = UserData.shield.ToString();
+                    QuestManager.instance.ProgressQuest(QuestInfo.QuestType.Sheild_01);
+                    QuestManager.instance.ProgressQuest(QuestInfo.QuestType.Sheild_05);
 
                     // Using a shield also closes the spider-web puzzle panel if it is open.
                     GameObject obj = GameObject.Find("Panel_puzzleSpiderWeb");
@@ -200,6 +202,8 @@ public class UI_AskPopup : UI
                 {
                     UserData.godHand--;
                     ItemCount_text.text = UserData.godHand.ToString();
+                    QuestManager.instance.ProgressQuest(QuestInfo.QuestType.GodHand_01);
+                    QuestManager.instance.ProgressQuest(QuestInfo.QuestType.GodHand_05);
                 }
                 return true;
             }
@@ -212,6 +216,8 @@ public class UI_AskPopup : UI
                 {
                     UserData.sherlock--;
                     ItemCount_text.text = UserData.sherlock.ToString();
+                    QuestManager.instance.ProgressQuest(QuestInfo.QuestType.Sherlock_01);
+                    QuestManager.instance.ProgressQuest(QuestInfo.QuestType.Sherlock_05);
                 }
                 return true;
             }
