@@ -86,6 +86,7 @@ namespace Tests
         {
             Engine.Reset();
             ResetStatics();
+            RewardBasedVideoAd.Reset();
             Application.persistentDataPath = dataPath;
         }
 
