@@ -59,7 +59,7 @@ namespace Example
             {
                 case "press" when words.Length >= 2:
                     bool pressed = words[1].Contains(".") ? Call(words[1], words.Length > 2 ? words[2] : null) : Widgets.Press(words[1]);
-                    Engine.Step();
+                    Engine.Run(0.1f);
                     return pressed ? null : "nothing to press: " + words[1];
                 case "tap" when words.Length == 3:
                     Widgets.TapAt(new Vector2(Number(words[1]), Number(words[2])));

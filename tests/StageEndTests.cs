@@ -117,6 +117,7 @@ namespace Tests
             Assert.Equal("1", TextOf("Text_itemCount"));
             Press("Button_yes");
             Assert.Equal(0, UserData.shield);
+            Assert.True(QuestManager.instance.IsClearAbleQuest(QuestInfo.QuestType.Sheild_01));
             Assert.True(Is(GameState.Play) && !Active("Panel_askPopup"));
             Assert.True(Active("Rubble") && !Active("Fuse"));
         }
