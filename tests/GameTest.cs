@@ -134,6 +134,39 @@ namespace Tests
             Engine.Run(0.1f);
         }
 
+        /// <summary>
+        /// An object of a room with a sprite and a box, on the layer the camera's taps look in.
+        /// </summary>
+        protected static T Thing<T>(string name, float x = 0f, bool sprite = true, bool active = true) where T : Component
+        {
+            GameObject go = Widgets.Obj(name, null, active);
+            go.layer = LayerMask.NameToLayer(typeof(T) == typeof(Obj_Item) ? "Item" : "Object");
+            go.transform.localPosition = new Vector3(x, 0f, 0f);
+            go.AddComponent<SpriteRenderer>().enabled = sprite;
+            go.AddComponent<BoxCollider2D>();
+            return go.AddComponent<T>();
+        }
+
+        /// <summary>
+        /// The item, given when missing, selected in the inventory and taken in use.
+        /// </summary>
+        protected static void Use(string item)
+        {
+            Inventory inventory = Inventory.instance;
+            if (!inventory.IsExistItem(item))
+                inventory.AddItem(item, false, false);
+            inventory.AllUnselectItem();
+            for (int i = 0; i < Inventory.MAX_SLOT_COUNT; i++)
+            {
+                if (!inventory.IsEmptySlot(i) && inventory.GetItemId(i) == ItemDataBase.instance.GetItem(item).id)
+                {
+                    inventory.SelectItem(i);
+                    break;
+                }
+            }
+            inventory.UseItem(() => { });
+        }
+
         protected static bool Press(string button)
         {
             bool pressed = Widgets.Press(button);

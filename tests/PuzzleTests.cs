@@ -16,16 +16,6 @@ namespace Tests
         Obj_Door door;
         ColorBlock[] blocks;
 
-        static T Thing<T>(string name, float x) where T : Component
-        {
-            GameObject go = Obj(name, null);
-            go.layer = LayerMask.NameToLayer("Object");
-            go.transform.localPosition = new Vector3(x, 0f, 0f);
-            go.AddComponent<SpriteRenderer>().enabled = false;
-            go.AddComponent<BoxCollider2D>();
-            return go.AddComponent<T>();
-        }
-
         static Image[] Pics(string name, int count, Transform parent)
         {
             return Enumerable.Range(0, count).Select(i => Picture(name + i, parent)).ToArray();
@@ -41,7 +31,7 @@ namespace Tests
 
         Obj_Door Door()
         {
-            door = Thing<Obj_Door>("Door", -2f);
+            door = Thing<Obj_Door>("Door", -2f, false);
             Obj("Opened", door.transform, false);
             return door;
         }
@@ -57,9 +47,9 @@ namespace Tests
                 p.Set("result_image", Picture("Image_result", panel.transform, false)).Set("success_sprite", Art("Success"))
                     .Set("GodHandAni", Obj("GodHand", panel.transform).AddComponent<Animator>());
                 p.Set(p is Puzzle_SpiderWeb ? "uI_askPopup" : "uI_ItemAskPopup", Find<UI_AskPopup>("Panel_askPopup"));
-                hidden = Thing<Obj_Item>("Item_coin", 2f);
+                hidden = Thing<Obj_Item>("Item_coin", 2f, false);
                 hidden.gameObject.SetActive(false);
-                obj = Thing<Obj_Puzzle>(name, 0f).Set("puzzle", p).Set("hided_Obj_Items", new[] { hidden }).Set("affectedObjs", new Obj[] { Door() });
+                obj = Thing<Obj_Puzzle>(name, 0f, false).Set("puzzle", p).Set("hided_Obj_Items", new[] { hidden }).Set("affectedObjs", new Obj[] { Door() });
                 kind(p, panel.transform);
             });
             if (use != null)
@@ -95,21 +85,6 @@ namespace Tests
             Assert.True(Solved);
             Assert.Equal(1, UserData.godHand);
             Assert.False(Active("Panel_shop"));
-        }
-
-        // The item selected in the inventory and taken in use.
-        static void Use(string item)
-        {
-            Inventory inv = Inventory.instance;
-            if (!inv.IsExistItem(item))
-                inv.AddItem(item, false, false);
-            inv.AllUnselectItem();
-            for (int i = 0; i < Inventory.MAX_SLOT_COUNT; i++)
-            {
-                if (!inv.IsEmptySlot(i) && inv.GetItemId(i) == ItemDataBase.instance.GetItem(item).id)
-                    inv.SelectItem(i);
-            }
-            inv.UseItem(() => { });
         }
 
         static void Spin(Action click, int times)
@@ -420,7 +395,7 @@ namespace Tests
             GameObject panel = Panel("Panel_" + name, Canvas, false);
             UI_Popup popup = panel.AddComponent<UI_Popup>().Set("text", text ? Label("Text_clue", panel.transform) : null)
                 .Set("hint_images", Pics("Image_digit", 5, panel.transform)).Set("hint_sprites", Arts("Digit_", 10));
-            Thing<Obj_Popup>(name, x).Set("popup_panel", popup);
+            Thing<Obj_Popup>(name, x, false).Set("popup_panel", popup);
             return popup;
         }
 
@@ -479,7 +454,7 @@ namespace Tests
                 lamps = Enumerable.Range(0, 16).Select(i => Lamp("Lamp")).ToArray();
                 Obj("Lights", null).AddComponent<Obj_Light>().Set("light_spriteRenderers", lamps);
                 cells = Enumerable.Range(0, 9).Select(i => Obj("Cell", null, false)).ToArray();
-                Thing<Obj_LensMachine>("LensMachine", 0f).Set("lens_spriteRenderer", Lamp("Lens")).Set("light_spriteRenderer", Lamp("Beam"))
+                Thing<Obj_LensMachine>("LensMachine", 0f, false).Set("lens_spriteRenderer", Lamp("Lens")).Set("light_spriteRenderer", Lamp("Beam"))
                     .Set("wallNumLight_spriteRenderer", Lamp("Wall")).Set("steinfield_light_obj", Obj("Glass", null))
                     .Set("lens_sprites", Arts("Lens_", 8)).Set("light_spirtes", Arts("Beam_", 9)).Set("wallLight_spirtes", Arts("Wall_", 8))
                     .Set("lensLightPopup_light_objs", cells);

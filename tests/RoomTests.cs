@@ -9,16 +9,6 @@ namespace Tests
 {
     public class RoomTests : GameTest
     {
-        static T Thing<T>(string name, float x, bool sprite = true, bool active = true) where T : Obj
-        {
-            GameObject go = Obj(name, null, active);
-            go.layer = LayerMask.NameToLayer(typeof(T) == typeof(Obj_Item) ? "Item" : "Object");
-            go.transform.localPosition = new Vector3(x, 0f, 0f);
-            go.AddComponent<SpriteRenderer>().enabled = sprite;
-            go.AddComponent<BoxCollider2D>();
-            return go.AddComponent<T>().Set("affectedObjs", new Obj[0]);
-        }
-
         static Obj_Door Door(string name, float x, string direction)
         {
             Obj_Door door = Thing<Obj_Door>(name, x, false).Set("direction", direction);
@@ -32,14 +22,6 @@ namespace Tests
         {
             foreach (string item in items)
                 Inv.AddItem(item, false, false);
-        }
-
-        static void Use(string item)
-        {
-            Give(item);
-            Inv.AllUnselectItem();
-            Inv.SelectItem(Ids().ToList().LastIndexOf(ItemDataBase.instance.GetItem(item).id));
-            Inv.UseItem(() => { });
         }
 
         static int[] Ids()

@@ -10,19 +10,10 @@ namespace Tests
 {
     public class StageEndTests : GameTest
     {
-        static T Thing<T>(string name, bool active = true) where T : Obj
-        {
-            GameObject go = Obj(name, null, active);
-            go.layer = LayerMask.NameToLayer("Object");
-            go.AddComponent<SpriteRenderer>();
-            go.AddComponent<BoxCollider2D>();
-            return go.AddComponent<T>();
-        }
-
         static void DynamiteRoom()
         {
-            Obj a = Thing<Obj_Normal>("Fuse"), b = Thing<Obj_Normal>("Rubble", false);
-            Thing<Obj_DynamiteLight>("DynamiteLight", false).Set("affectedObjs", new[] { a, b });
+            Obj a = Thing<Obj_Normal>("Fuse"), b = Thing<Obj_Normal>("Rubble", active: false);
+            Thing<Obj_DynamiteLight>("DynamiteLight", active: false).Set("affectedObjs", new[] { a, b });
         }
 
         // Enters room 3, where the dynamite's fuse is lit.
@@ -69,8 +60,8 @@ namespace Tests
         {
             Stage(7, () =>
             {
-                Obj a = Thing<Obj_Normal>("Smoke_a", false), b = Thing<Obj_Normal>("Smoke_b", false);
-                Thing<Obj_Smoke>("Smoke", false).Set("affectedObjs", new[] { a, b }).gameObject.SetActive(true);
+                Obj a = Thing<Obj_Normal>("Smoke_a", active: false), b = Thing<Obj_Normal>("Smoke_b", active: false);
+                Thing<Obj_Smoke>("Smoke", active: false).Set("affectedObjs", new[] { a, b }).gameObject.SetActive(true);
                 GameObject p = Panel("Panel_puzzleSpiderWeb", null, false);
                 p.AddComponent<Puzzle_SpiderWeb>().Set("spider_rectTransform", Panel("Spider", p.transform).transform)
                     .Set("result_image", Picture("Image_result", p.transform, false)).Set("GodHandAni", p.AddComponent<Animator>());
