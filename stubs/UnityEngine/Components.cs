@@ -16,17 +16,13 @@ namespace UnityEngine
         public AudioClip clip;
         public readonly List<string> played = new List<string>();
 
-        public bool isPlaying { get; private set; }
-
         public void Play()
         {
-            isPlaying = true;
             Heard(clip);
         }
 
         public void Stop()
         {
-            isPlaying = false;
         }
 
         public void PlayOneShot(AudioClip clip)
@@ -50,11 +46,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value)
         {
             m_bools[name] = value;
-        }
-
-        public bool GetBool(string name)
-        {
-            return m_bools.TryGetValue(name, out bool value) && value;
         }
     }
 

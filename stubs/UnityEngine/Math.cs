@@ -158,17 +158,9 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>
-    /// The engine's random numbers; the host may seed it for repeatable runs.
-    /// </summary>
     public static class Random
     {
-        static System.Random s_random = new System.Random();
-
-        public static void InitState(int seed)
-        {
-            s_random = new System.Random(seed);
-        }
+        static readonly System.Random s_random = new System.Random();
 
         /// <summary>
         /// The maximum is exclusive for whole numbers.

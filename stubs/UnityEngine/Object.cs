@@ -403,11 +403,6 @@ namespace UnityEngine
             m_parent.m_children.Add(this);
         }
 
-        public int GetSiblingIndex()
-        {
-            return ReferenceEquals(m_parent, null) ? 0 : m_parent.m_children.IndexOf(this);
-        }
-
         public IEnumerator GetEnumerator()
         {
             return m_children.ToArray().GetEnumerator();
@@ -440,6 +435,5 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta = new Vector2(100f, 100f);
-        public Vector2 anchoredPosition;
     }
 }

@@ -40,14 +40,11 @@ namespace UnityEngine
     {
         Began,
         Moved,
-        Stationary,
-        Ended,
-        Canceled
+        Ended
     }
 
     public struct Touch
     {
-        public int fingerId;
         public TouchPhase phase;
         public Vector2 position;
         public Vector2 deltaPosition;
@@ -56,8 +53,7 @@ namespace UnityEngine
     public enum KeyCode
     {
         None = 0,
-        Escape = 27,
-        Space = 32
+        Escape = 27
     }
 
     /// <summary>
@@ -111,10 +107,8 @@ namespace UnityEngine
     public enum RuntimePlatform
     {
         OSXPlayer,
-        WindowsPlayer,
         IPhonePlayer,
-        Android,
-        LinuxPlayer
+        Android
     }
 
     /// <summary>
