@@ -11,11 +11,6 @@ namespace UnityEngine.Purchasing
         internal static bool approveNext;
 
         /// <summary>
-        /// Ids of the non-consumables bought, which a restore delivers again.
-        /// </summary>
-        internal static readonly HashSet<string> owned = new HashSet<string>();
-
-        /// <summary>
         /// Hands the listener a store holding the builder's products, or a failure when there are
         /// none. The answer comes at once.
         /// </summary>
@@ -42,12 +37,11 @@ namespace UnityEngine.Purchasing
         }
 
         /// <summary>
-        /// For tests: drops a pending approval and the non-consumables bought.
+        /// For tests: drops a pending approval.
         /// </summary>
         public static void Reset()
         {
             approveNext = false;
-            owned.Clear();
         }
     }
 
@@ -93,10 +87,6 @@ namespace UnityEngine.Purchasing
             }
 
             UnityPurchasing.approveNext = false;
-            if (product.definition.type == ProductType.NonConsumable)
-            {
-                UnityPurchasing.owned.Add(product.definition.id);
-            }
             Recorded.Add("purchase", "bought " + product.definition.id);
             listener.ProcessPurchase(new PurchaseEventArgs(product));
         }
@@ -107,20 +97,12 @@ namespace UnityEngine.Purchasing
         }
 
         /// <summary>
-        /// Delivers again each non-consumable bought, then answers true.
+        /// The game sells consumables only, which a restore does not deliver again: it answers
+        /// true with nothing to deliver.
         /// </summary>
         public void RestoreTransactions(Action<bool> callback)
         {
-            int count = 0;
-            foreach (Product product in all)
-            {
-                if (UnityPurchasing.owned.Contains(product.definition.id))
-                {
-                    listener.ProcessPurchase(new PurchaseEventArgs(product));
-                    count++;
-                }
-            }
-            Recorded.Add("purchase", "restored " + count);
+            Recorded.Add("purchase", "restored 0");
             if (callback != null)
             {
                 callback(true);
