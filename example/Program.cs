@@ -12,7 +12,7 @@ namespace Example
     /// </summary>
     public static class Program
     {
-        const string Help = "commands: press <button> | press <Object>.<Method> [arg] | tap <object> | tap <x> <y> | back | wait <seconds> | quit";
+        const string Help = "commands: press <button> | press <Object>.<Method> [arg] | tap <object> | tap <x> <y> | drag <x1> <y1> <x2> <y2> | back | wait <seconds> | quit";
 
         /// <summary>
         /// Options: --data DIR (where the save data and settings live), --language NAME (the
@@ -66,6 +66,9 @@ namespace Example
                     return null;
                 case "tap" when words.Length == 2:
                     return Widgets.Tap(words[1]) ? null : "nothing to tap: " + words[1];
+                case "drag" when words.Length == 5:
+                    Widgets.Drag(new Vector2(Number(words[1]), Number(words[2])), new Vector2(Number(words[3]), Number(words[4])));
+                    return null;
                 case "back":
                     Engine.PressKey(KeyCode.Escape);
                     Engine.Step();
@@ -85,7 +88,7 @@ namespace Example
 
         /// <summary>
         /// Calls the public method of a script on an active object, with a number or text
-        /// argument, as a button wired to it would.
+        /// argument, as a button wired to it would; false when it takes any other argument.
         /// </summary>
         static bool Call(string target, string argument)
         {
@@ -98,10 +101,11 @@ namespace Example
                 foreach (MethodInfo method in script.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public))
                 {
                     ParameterInfo[] parameters = method.GetParameters();
-                    if (method.Name != parts[1] || parameters.Length != (argument == null ? 0 : 1))
+                    Type type = parameters.Length == 1 ? parameters[0].ParameterType : null;
+                    if (method.Name != parts[1] || parameters.Length != (argument == null ? 0 : 1)
+                        || type != null && type != typeof(int) && type != typeof(float) && type != typeof(string))
                         continue;
-                    object[] values = argument == null ? null
-                        : new[] { parameters[0].ParameterType == typeof(int) ? int.Parse(argument) : (object)argument };
+                    object[] values = argument == null ? null : new[] { Convert.ChangeType(argument, type, CultureInfo.InvariantCulture) };
                     method.Invoke(script, values);
                     return true;
                 }

@@ -101,7 +101,7 @@ namespace Example
         /// </summary>
         public static UI_AskPopup BuildAskPopup(string name, Transform parent, Shop shop)
         {
-            GameObject panel = Panel(name, parent, false);
+            GameObject panel = Cover(Panel(name, parent, false));
             UI_AskPopup popup = panel.AddComponent<UI_AskPopup>();
             Image background = Picture("Image_popupBackground", panel.transform);
             Text itemCount = Label("Text_itemCount", panel.transform);
@@ -119,11 +119,11 @@ namespace Example
 
         /// <summary>
         /// The shop with its three tabs and the purchase manager. In a stage it also keeps the
-        /// in-game item counts. Its ask popup is the scene's.
+        /// in-game item counts. Its ask popup is set by the scene.
         /// </summary>
         public static Shop BuildShop(Transform parent, Text[] inGameCounts)
         {
-            GameObject panel = Panel("Panel_shop", parent, false);
+            GameObject panel = Cover(Panel("Panel_shop", parent, false));
             Shop shop = panel.AddComponent<Shop>();
             panel.AddComponent<IAPManager>();
 
@@ -193,7 +193,7 @@ namespace Example
             Button("Button_achievement", canvas.transform, manager.ClickAchievementbutton);
             Button("Button_option", canvas.transform, manager.ClickOptionButton);
 
-            StageScrollRect scroll = Add<ScrollRect>("StageScrollView", canvas.transform).gameObject.AddComponent<StageScrollRect>();
+            StageScrollRect scroll = Cover(Add<ScrollRect>("StageScrollView", canvas.transform).gameObject).AddComponent<StageScrollRect>();
             ScrollRect scrollRect = scroll.GetComponent<ScrollRect>();
             scrollRect.content = (RectTransform)Panel("Content", scroll.transform).transform;
             scroll.Set("manager", manager);
@@ -347,8 +347,8 @@ namespace Example
             ((RectTransform)canvas.transform).sizeDelta = new Vector2(1920f, 1080f);
             UIManager uiManager = Obj("UIManager", null).AddComponent<UIManager>();
 
-            GameObject inventoryPanel = Panel("Panel_inventory", canvas.transform, false);
-            GameObject hintPanel = Panel("Panel_hint", canvas.transform, false);
+            GameObject inventoryPanel = Cover(Panel("Panel_inventory", canvas.transform, false));
+            GameObject hintPanel = Cover(Panel("Panel_hint", canvas.transform, false));
             Button inventoryButton = Button("Button_inventory", canvas.transform, () => inventoryPanel.SetActive(true));
             Image equip = Picture("Image_equip", inventoryButton.transform);
             equip.enabled = false;
@@ -357,8 +357,10 @@ namespace Example
             Text[] inGameCounts = { Label("Text_godHandCount", hintButton.transform), Label("Text_hintCount", hintButton.transform), Label("Text_shieldCount", hintButton.transform) };
 
             Shop shop = BuildShop(canvas.transform, inGameCounts);
+            shop.Set("askPopup", BuildAskPopup("Panel_shopAskPopup", shop.transform, shop));
             UI_AskPopup askPopup = BuildAskPopup("Panel_askPopup", canvas.transform, shop);
-            shop.Set("askPopup", askPopup);
+            // The shop opens over the ask popup that sends the player there.
+            shop.transform.SetAsLastSibling();
 
             uiManager.Set("button_objs", new[] { inventoryButton.gameObject, pauseButton.gameObject, hintButton.gameObject })
                 .Set("storyManager", BuildStoryPanel(canvas.transform))
@@ -366,7 +368,7 @@ namespace Example
                 .Set("effect_touchPoint", Add<Effect_TouchPoint>("Image_touchPoint", canvas.transform, false))
                 .Set("ui_acquireItem", BuildAcquireItemPanel(canvas.transform))
                 .Set("systemMessage", BuildSystemMessage(canvas.transform))
-                .Set("effectCrossFade", Add<Image>("Image_crossFade", canvas.transform, false).gameObject.AddComponent<Effect_CrossFade>())
+                .Set("effectCrossFade", Cover(Add<Image>("Image_crossFade", canvas.transform, false).gameObject).AddComponent<Effect_CrossFade>())
                 .Set("start_panel", BuildGameStartEnd("Panel_start", canvas.transform, 0, askPopup))
                 .Set("clear_panel", BuildGameStartEnd("Panel_clear", canvas.transform, 1, askPopup))
                 .Set("dead_panel", BuildGameStartEnd("Panel_dead", canvas.transform, 2, askPopup));
@@ -393,7 +395,7 @@ namespace Example
 
         static GameObject BuildPausePanel(Transform parent, UI_AskPopup askPopup)
         {
-            GameObject panel = Panel("Panel_pause", parent, false);
+            GameObject panel = Cover(Panel("Panel_pause", parent, false));
             UI_Pause pause = panel.AddComponent<UI_Pause>();
             BuildSoundButtons(pause, panel.transform, askPopup);
             Button("Button_home", panel.transform, pause.ClickHomeButton);
@@ -403,7 +405,7 @@ namespace Example
 
         static UI_AcquireItem BuildAcquireItemPanel(Transform parent)
         {
-            GameObject panel = Panel("Panel_acquireItem", parent, false);
+            GameObject panel = Cover(Panel("Panel_acquireItem", parent, false));
             Picture("Image_acquiredItem", panel.transform, false);
             UI_AcquireItem acquire = panel.AddComponent<UI_AcquireItem>();
             Button("Button_closeAcquired", panel.transform, acquire.Close);
@@ -422,7 +424,7 @@ namespace Example
         /// </summary>
         static GameObject BuildGameStartEnd(string name, Transform parent, int type, UI_AskPopup askPopup)
         {
-            GameObject panel = Panel(name, parent, false);
+            GameObject panel = Cover(Panel(name, parent, false));
             panel.AddComponent<Effect_GameStartEnd>().Set("type", type)
                 .Set("text_image", Picture("Image_" + name.Substring(6) + "Text", panel.transform))
                 .Set("light_image", Picture("Image_light", panel.transform, false))
@@ -478,8 +480,9 @@ namespace Example
                 tab.m_Button_On_OffList = new List<Sprite> { Art("HintTab_off"), Art("HintTab_on") };
                 tabs[i] = tab;
 
-                GameObject view = Panel("Panel_hintView" + (i + 1), panel.transform, false);
+                GameObject view = Cover(Panel("Panel_hintView" + (i + 1), panel.transform, false));
                 views[i] = view.AddComponent<UI_HintView>();
+                Triggers(view, views[i].Set_TouchDown, views[i].Set_TouchUp);
                 views[i].m_Image = Picture("Image_hint", view.transform);
                 views[i].m_Image.sprite = Art("Hint_locked");
                 views[i].m_RewardHintList = Arts(Engine.activeSceneName + "_Hint" + (i + 1) + "_Page", 3).ToList();

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using StandIn;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace Example
@@ -18,6 +19,32 @@ namespace Example
         /// What each button calls when pressed, as a scene file wires it.
         /// </summary>
         static readonly Dictionary<GameObject, Action> s_buttons = new Dictionary<GameObject, Action>();
+
+        /// <summary>
+        /// What each object's pointer-down and pointer-up triggers call, as a scene file wires them.
+        /// </summary>
+        static readonly Dictionary<GameObject, Action[]> s_triggers = new Dictionary<GameObject, Action[]>();
+
+        /// <summary>
+        /// The objects that catch touches, as their images in a scene file would. Nothing here has a
+        /// layout, so each covers the whole screen, as the panels that cover the room do.
+        /// </summary>
+        static readonly HashSet<GameObject> s_touchAreas = new HashSet<GameObject>();
+
+        /// <summary>
+        /// Pixels a touch moves before its drag begins, the engine's default.
+        /// </summary>
+        const float DRAG_THRESHOLD = 10f;
+
+        /// <summary>
+        /// Frames in which a drag moves, between its Began and Ended frames.
+        /// </summary>
+        const int DRAG_FRAMES = 5;
+
+        static Vector2 s_touchBegan;
+        static Vector2 s_touchLast;
+        static GameObject s_pressed;
+        static IBeginDragHandler s_dragHandler;
 
         public static GameObject Obj(string name, Transform parent, bool active = true)
         {
@@ -80,6 +107,23 @@ namespace Example
         }
 
         /// <summary>
+        /// Marks an object as catching touches over the whole screen.
+        /// </summary>
+        public static GameObject Cover(GameObject go)
+        {
+            s_touchAreas.Add(go);
+            return go;
+        }
+
+        /// <summary>
+        /// Wires an object's pointer-down and pointer-up triggers.
+        /// </summary>
+        public static void Triggers(GameObject go, Action onDown, Action onUp)
+        {
+            s_triggers[go] = new[] { onDown, onUp };
+        }
+
+        /// <summary>
         /// The active object of that name, or any object of that name when none is active.
         /// </summary>
         public static GameObject Find(string name)
@@ -100,21 +144,22 @@ namespace Example
         }
 
         /// <summary>
-        /// Presses an active button by name, as a finger on it would; false when there is none.
+        /// Presses an active button by name, as a finger on it would: the one drawn on top, the
+        /// last in scene order; false when there is none.
         /// </summary>
         public static bool Press(string name)
         {
+            GameObject pressed = null;
             foreach (GameObject go in Engine.AllObjects())
             {
-                if (go.name == name && go.activeInHierarchy && s_buttons.TryGetValue(go, out Action onClick))
-                {
-                    Button button = go.GetComponent<Button>();
-                    if (button != null && button.interactable)
-                        onClick();
-                    return true;
-                }
+                if (go.name == name && go.activeInHierarchy && s_buttons.ContainsKey(go))
+                    pressed = go;
             }
-            return false;
+            if (pressed == null)
+                return false;
+            if (pressed.GetComponent<Button>().interactable)
+                s_buttons[pressed]();
+            return true;
         }
 
         /// <summary>
@@ -122,10 +167,76 @@ namespace Example
         /// </summary>
         public static void TapAt(Vector2 screenPoint)
         {
-            Engine.SetTouches(new Touch { phase = TouchPhase.Began, position = screenPoint });
+            TouchFrame(TouchPhase.Began, screenPoint);
+            TouchFrame(TouchPhase.Ended, screenPoint);
+            Lift();
+        }
+
+        /// <summary>
+        /// A drag between two screen points: the touch begins, moves over a few frames, ends, then
+        /// lifts.
+        /// </summary>
+        public static void Drag(Vector2 from, Vector2 to)
+        {
+            TouchFrame(TouchPhase.Began, from);
+            for (int i = 1; i <= DRAG_FRAMES; i++)
+                TouchFrame(TouchPhase.Moved, Vector2.Lerp(from, to, (float)i / DRAG_FRAMES));
+            TouchFrame(TouchPhase.Ended, to);
+            Lift();
+        }
+
+        /// <summary>
+        /// One frame of the touch, handed on as the engine's event system does: the touch is over
+        /// UI while a touch area is active; pointer-down and pointer-up go to the first object with
+        /// triggers from the topmost area up, and the drag's beginning to the first drag handler.
+        /// </summary>
+        static void TouchFrame(TouchPhase phase, Vector2 position)
+        {
+            Vector2 delta = phase == TouchPhase.Began ? Vector2.zero : position - s_touchLast;
+            s_touchLast = position;
+            Engine.SetTouches(new Touch { phase = phase, position = position, deltaPosition = delta });
+            GameObject area = null;
+            foreach (GameObject go in Engine.AllObjects())
+            {
+                if (go.activeInHierarchy && s_touchAreas.Contains(go))
+                    area = go;
+            }
+            if (EventSystem.current != null)
+                EventSystem.current.pointerOverUI = area != null;
+
+            if (phase == TouchPhase.Began)
+            {
+                s_touchBegan = position;
+                s_pressed = null;
+                s_dragHandler = null;
+                for (Transform t = area ? area.transform : null; t != null; t = t.parent)
+                {
+                    if (s_pressed == null && s_triggers.ContainsKey(t.gameObject))
+                        s_pressed = t.gameObject;
+                    s_dragHandler = s_dragHandler ?? t.GetComponent<IBeginDragHandler>();
+                }
+                if (s_pressed != null)
+                    s_triggers[s_pressed][0]();
+            }
+            else if (phase == TouchPhase.Moved && s_dragHandler != null && Vector3.Distance(s_touchBegan, position) >= DRAG_THRESHOLD)
+            {
+                s_dragHandler.OnBeginDrag(new PointerEventData { position = position, delta = delta });
+                s_dragHandler = null;
+            }
+            else if (phase == TouchPhase.Ended && s_pressed != null)
+            {
+                s_triggers[s_pressed][1]();
+            }
             Engine.Step();
-            Engine.SetTouches(new Touch { phase = TouchPhase.Ended, position = screenPoint });
-            Engine.Step();
+        }
+
+        /// <summary>
+        /// The frame after the finger lifts: no touch, so none is over UI.
+        /// </summary>
+        static void Lift()
+        {
+            if (EventSystem.current != null)
+                EventSystem.current.pointerOverUI = false;
             Engine.Step();
         }
 

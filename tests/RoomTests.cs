@@ -97,23 +97,15 @@ namespace Tests
             Assert.True(Shown("SackStorage") && Active("Item_claw"));
             Assert.False(Inv.IsExistUsingItem());
 
-            Engine.SetTouches(new Touch { phase = TouchPhase.Began, position = new Vector2(960f, 540f) });
-            Engine.Step();
-            Engine.SetTouches(new Touch { phase = TouchPhase.Moved, position = new Vector2(760f, 540f) });
-            Engine.Step();
-            Assert.Equal(1.6f, CameraPos.x, 3);
-            foreach (Vector2 p in new[] { new Vector2(160f, 540f), new Vector2(160f, 1040f) })
-            {
-                Engine.SetTouches(new Touch { phase = TouchPhase.Moved, position = p });
-                Engine.Step();
-            }
-            Engine.SetTouches(new Touch { phase = TouchPhase.Ended, position = new Vector2(160f, 1040f) });
-            Engine.Step();
+            // The camera follows the touch's previous position, so it pans 4 of the drag's 5 moves.
+            Drag(new Vector2(960f, 540f), new Vector2(760f, 540f));
+            Assert.Equal(1.28f, CameraPos.x, 3);
+            Drag(new Vector2(1800f, 100f), new Vector2(100f, 1040f));
             Assert.Equal(9.6f - 3.33f * 16f / 9f, CameraPos.x, 3);
             Assert.Equal(3.33f - 5.4f, CameraPos.y, 3);
         }
 
-        // A tapped item goes to the first empty slot with its acquire effect; the yellow key needs the tongs in use.
+        // A tapped item goes to the first empty slot with its acquire effect, not through an open panel; the yellow key needs the tongs in use.
         [Fact]
         public void PickUp_FirstEmptySlotAndToolRule()
         {
@@ -124,6 +116,10 @@ namespace Tests
             });
             Give("Item_beaker", "Item_tongs");
             Inv.RemoveItem("Item_beaker");
+            Press("Button_inventory");
+            Tap("Item_driver");
+            Assert.True(Active("Item_driver"));
+            Press("Button_close");
             Tap("Item_driver");
             Assert.Equal(new[] { 1, 2, 0 }, Ids().Take(3));
             Assert.False(Active("Item_driver"));
@@ -131,6 +127,7 @@ namespace Tests
             Assert.Equal("Item_driver", Find<Image>("Image_acquiredItem").sprite.name);
             Assert.True(Recorded.Has("sound", "acquireItem"));
 
+            Engine.Run(1.3f);
             Tap("Item_yellowKey");
             Assert.True(Active("Item_yellowKey"));
             Assert.False(Inv.IsExistItem("Item_yellowKey"));

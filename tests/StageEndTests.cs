@@ -97,15 +97,23 @@ namespace Tests
             Assert.True(Is(GameState.Dead));
         }
 
+        // Without a shield, the offer opens the shop; the shield bought there is then spent by the offer.
         [Fact]
-        public void Dead_ShieldSpentResumesAndDefuses()
+        public void Dead_ShieldBoughtThenSpentResumesAndDefuses()
         {
             Stage(6, DynamiteRoom);
-            UserData.shield = 1;
+            UserData.shield = 0;
+            UserData.coin = 2;
             Light();
             Engine.Run(8f);
             Assert.True(Recorded.Has("sound", "GameOver") && Active("Panel_askPopup"));
-            Assert.Equal("1", TextOf("Text_itemCount"));
+            Assert.Equal("0", TextOf("Text_itemCount"));
+            Press("Button_yes");
+            Press("Buy_sheild_01_b0");
+            Press("Button_yes");
+            Assert.True(UserData.shield == 1 && UserData.coin == 0);
+            Press("Button_close");
+            Assert.True(Active("Panel_askPopup") && !Active("Panel_shop"));
             Press("Button_yes");
             Assert.Equal(0, UserData.shield);
             Assert.True(QuestManager.instance.IsClearAbleQuest(QuestInfo.QuestType.Sheild_01));
@@ -184,16 +192,18 @@ namespace Tests
             Press("Button_yes");
             Assert.True(Active("Panel_shop"));
             UserData.sherlock = 1;
+            Press("Button_close");
             Press("Button_yes");
             Assert.Equal(0, UserData.sherlock);
             Assert.True(QuestManager.instance.IsClearAbleQuest(QuestType.Sherlock_01));
             UI_HintView view = Find<UI_HintView>("Panel_hintView2");
             Assert.Equal("Stage_01_Hint2_Page0", view.m_Image.sprite.name);
-            Engine.SetTouches(new Touch { phase = TouchPhase.Began, position = new Vector2(900, 500) });
-            view.Set_TouchDown();
-            Engine.SetTouches(new Touch { phase = TouchPhase.Ended, position = new Vector2(650, 500) });
-            view.Set_TouchUp();
+            Drag(new Vector2(900f, 500f), new Vector2(750f, 500f));
+            Assert.Equal("Stage_01_Hint2_Page0", view.m_Image.sprite.name);
+            Drag(new Vector2(900f, 500f), new Vector2(650f, 500f));
             Assert.Equal("Stage_01_Hint2_Page1", view.m_Image.sprite.name);
+            Drag(new Vector2(650f, 500f), new Vector2(900f, 500f));
+            Assert.Equal("Stage_01_Hint2_Page0", view.m_Image.sprite.name);
         }
 
         [Fact]

@@ -1,7 +1,7 @@
+using Example;
 using GooglePlayGames;
 using StandIn;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 namespace Tests
@@ -69,11 +69,9 @@ namespace Tests
             Assert.True(Active("Panel_stageInfo_03"));
             Assert.Equal(394f, scroll.GetComponent<UnityEngine.UI.ScrollRect>().content.localPosition.y, 1);
 
-            scroll.OnBeginDrag(new PointerEventData { delta = new Vector2(5f, 1f) });
-            Engine.Step();
+            Widgets.Drag(new Vector2(700f, 540f), new Vector2(1200f, 542f));
             Assert.True(Active("Panel_stageInfo_03"));
-            scroll.OnBeginDrag(new PointerEventData { delta = new Vector2(0f, -5f) });
-            Engine.Step();
+            Widgets.Drag(new Vector2(960f, 300f), new Vector2(960f, 700f));
             Assert.False(Active("Panel_stageInfo_03"));
         }
 
