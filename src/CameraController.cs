@@ -75,7 +75,8 @@ public class CameraController : MonoBehaviour {
             else {
                 b_canObjFind = true;
 
-                b_touchUI = false;
+                if (Input.touchCount == 0)
+                    b_touchUI = false;
 
                 continue;
             }

@@ -24,6 +24,7 @@ public class Effect_EnableUI : MonoBehaviour {
 	private EnableType enableType;
 	private RectTransform rectTransform;
 	private Vector2 originVec;
+	private Vector3 originScale;
 
 	private CanvasGroup canvasGroup;
 
@@ -32,6 +33,7 @@ public class Effect_EnableUI : MonoBehaviour {
 
 	private void Awake() {
 		rectTransform = GetComponent<RectTransform>();
+		originScale = rectTransform.localScale;
 		// The resting size or position is captured once here, so OnEnable and Hide always animate
 		// back to the layout value and not to a half-animated one.
 		switch (enableType) {
@@ -54,9 +56,8 @@ public class Effect_EnableUI : MonoBehaviour {
 	private void OnEnable() {
 		switch (enableType) {
 			case EnableType.type_1:
-				// Starts at half scale and grows to the current localScale, which is assumed to be
-				// the resting scale.
-				StartCoroutine(EnableEffect1(Vector3.one * 0.5f, rectTransform.localScale));
+				// Starts at half scale and grows to the resting scale taken in Awake.
+				StartCoroutine(EnableEffect1(Vector3.one * 0.5f, originScale));
 				break;
 			case EnableType.type_2:
 				StartCoroutine(EnableEffect2(new Vector2(originVec.x, 0), originVec, true));

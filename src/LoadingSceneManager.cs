@@ -50,11 +50,12 @@ public class LoadingSceneManager : MonoBehaviour
     IEnumerator LoadingTextEffect()
     {
         int idx = 0;
+        int frame = 0;
         string[] dots = { "Now Loading.", "Now Loading..", "Now Loading..." };
 
         while (true)
         {
-            idx = (int)Mathf.PingPong(++idx, dots.Length - 1);
+            idx = (int)Mathf.PingPong(++frame, dots.Length - 1);
 
             loading_text.text = dots[idx];
 

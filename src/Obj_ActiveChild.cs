@@ -141,11 +141,11 @@ public class Obj_ActiveChild : Obj_ExistHidedItem
                 else if (this.name.Equals("Mirror")) return Inventory.instance.IsUsingItem("Item_hammer");
                 else if (this.name.Equals("LampSwitch"))
                 {
-                    // localEulerAngles.z is reported in 0 to 360, so the middle test below
-                    // effectively means 0 to 5 degrees; a value of 359 fails it. The third window,
-                    // 325 to 335, corresponds to about -30 degrees.
+                    // localEulerAngles.z is reported in 0 to 360, so the middle window of -5 to 5
+                    // degrees is 355 to 360 or 0 to 5. The third window, 325 to 335, corresponds to
+                    // about -30 degrees.
                     if (affectedObjs[0].transform.localEulerAngles.z > 25f && affectedObjs[0].transform.localEulerAngles.z < 35f
-                        && affectedObjs[1].transform.localEulerAngles.z > -5f && affectedObjs[1].transform.localEulerAngles.z < 5f
+                        && (affectedObjs[1].transform.localEulerAngles.z > 355f || affectedObjs[1].transform.localEulerAngles.z < 5f)
                         && affectedObjs[2].transform.localEulerAngles.z > 325f && affectedObjs[2].transform.localEulerAngles.z < 335f)
                     {
                         AudioManager.instance.Play_Stage_SoundIndex(12);

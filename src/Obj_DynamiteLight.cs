@@ -49,10 +49,11 @@ public class Obj_DynamiteLight : Obj
     }
 
     /// <summary>
-    /// Skips the timer and shows the exploded state at once; the coroutine is not stopped here.
+    /// Stops the timer and shows the exploded state at once.
     /// </summary>
     public void UseGodHand()
     {
+        StopAllCoroutines();
         GenerateStory();
         affectedObjs[0].gameObject.SetActive(false);
         affectedObjs[1].gameObject.SetActive(true);

@@ -25,7 +25,7 @@ public abstract class Obj_ExistHidedItem : Obj
     {
         for (int i = 0; i < hided_Obj_Items.Length; ++i)
         {
-            if (hided_Obj_Items[i].IsShowing())
+            if (hided_Obj_Items[i].IsExist() && hided_Obj_Items[i].IsShowing())
             {
                 return true;
             }

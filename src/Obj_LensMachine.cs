@@ -107,9 +107,9 @@ public class Obj_LensMachine : Obj
 
             for (int i = 0; i < solution.Length; i++)
             {
-                // Each solution digit '1' to '9' becomes index 0 to 8; e.g. '5' lights popup 4.
-                // Any other character indexes out of range.
-                lensLightPopup_light_objs[(int)(solution[i] - '1')].SetActive(true);
+                // Each solution digit '1' to '9' becomes index 0 to 8; e.g. '5' lights popup 4, and
+                // turning the light off hides it again. Any other character indexes out of range.
+                lensLightPopup_light_objs[(int)(solution[i] - '1')].SetActive(b_onLight);
             }
         }
         else

@@ -53,10 +53,10 @@ public class Obj_Normal_repeat : Obj_ExistHidedItem
 				if (name.Equals ("Refrigerator")) {
 					if (!m_spriteRenderer.enabled)
 						AudioManager.instance.Play_Stage_SoundIndex (2);
-					else
+					else if (!Inventory.instance.IsUsingItem ("Item_watercup") && !Inventory.instance.IsUsingItem ("Item_waterkeyframe"))
 						AudioManager.instance.Play_Stage_SoundIndex (3);
 					// Using a held item on the open refrigerator consumes it and returns early, so
-					// that click does not close the door.
+					// that click does not close the door and plays no closing sound.
 					if (m_spriteRenderer.enabled) {
 						if (Inventory.instance.IsUsingItem ("Item_watercup")) {
 							Inventory.instance.RemoveItem ("Item_watercup");
@@ -198,17 +198,16 @@ public class Obj_Normal_repeat : Obj_ExistHidedItem
 
 
 					// Only the frame that holds the other frames has entries; the rest just
-					// rotate. The target is 0, 270, 180 and 90 degrees for frames 0 to 3, and the
-					// int cast drops float drift such as 269.99 down to 269, which then fails the
-					// check.
+					// rotate. The target is 0, 270, 180 and 90 degrees for frames 0 to 3; angles are
+					// rounded, so float drift such as 269.99 or 359.99 still counts as 270 or 0.
 					if (affectedObjs.Length > 0) {
-						if ((int)affectedObjs [0].transform.localEulerAngles.z != 0)
+						if (Mathf.RoundToInt (affectedObjs [0].transform.localEulerAngles.z) % 360 != 0)
 							return;
-						if (360 - (int)affectedObjs [1].transform.localEulerAngles.z != 90)
+						if (360 - Mathf.RoundToInt (affectedObjs [1].transform.localEulerAngles.z) != 90)
 							return;
-						if (360 - (int)affectedObjs [2].transform.localEulerAngles.z != 180)
+						if (360 - Mathf.RoundToInt (affectedObjs [2].transform.localEulerAngles.z) != 180)
 							return;
-						if (360 - (int)affectedObjs [3].transform.localEulerAngles.z != 270)
+						if (360 - Mathf.RoundToInt (affectedObjs [3].transform.localEulerAngles.z) != 270)
 							return;
 						
 						AudioManager.instance.Play_Stage_SoundIndex (18);

@@ -34,8 +34,8 @@ public class Puzzle_OrgolDoorLocker : Puzzle
     {
         if (!m_isUseGodHand)
         {
-            // inputValue is not cleared here, so digits are appended to whatever a previous check
-            // left; ClearData on enable is the only reset.
+            // inputValue is not cleared here; a failed check empties it (Puzzle.Fail), and so does
+            // ClearData on enable.
             for (int i = 0; i < inputNumbers.Length; i++)
             {
                 // 입력한 값을 중복으로 합쳐 있으니 구부하기 위해 정답문자열을 정해준다.

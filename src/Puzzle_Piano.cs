@@ -118,9 +118,8 @@ public class Puzzle_Piano : Puzzle
         {
             if (!_isClear)
             {
-                // A wrong note sends the index back to 0 without re-checking this note as the
-                // first of a new attempt. So with the solution 1,1,2 and the input 1,1,1,2, the
-                // fourth press does not match.
+                // A wrong note starts a new attempt, with this note as its first when it matches
+                // the tune's first note.
                 inputNumbers[_index] = 1;
 
                 if(_Check_inputNumbers[_index] == inputNumbers[_index])
@@ -130,7 +129,7 @@ public class Puzzle_Piano : Puzzle
 
                 else
                 {
-                    _index = 0;
+                    _index = inputNumbers[_index] == _Check_inputNumbers[0] ? 1 : 0;
                 }
 
                 // After the fifth correct note the index is 5. Setting _isClear stops later
@@ -173,7 +172,7 @@ public class Puzzle_Piano : Puzzle
 
                 else
                 {
-                    _index = 0;
+                    _index = inputNumbers[_index] == _Check_inputNumbers[0] ? 1 : 0;
                 }
 
                 if (_index > 4)
@@ -209,7 +208,7 @@ public class Puzzle_Piano : Puzzle
 
                 else
                 {
-                    _index = 0;
+                    _index = inputNumbers[_index] == _Check_inputNumbers[0] ? 1 : 0;
                 }
 
                 if (_index > 4)
@@ -246,7 +245,7 @@ public class Puzzle_Piano : Puzzle
 
                 else
                 {
-                    _index = 0;
+                    _index = inputNumbers[_index] == _Check_inputNumbers[0] ? 1 : 0;
                 }
 
                 if (_index > 4)
@@ -283,7 +282,7 @@ public class Puzzle_Piano : Puzzle
 
                 else
                 {
-                    _index = 0;
+                    _index = inputNumbers[_index] == _Check_inputNumbers[0] ? 1 : 0;
                 }
 
                 if (_index > 4)
@@ -320,7 +319,7 @@ public class Puzzle_Piano : Puzzle
 
                 else
                 {
-                    _index = 0;
+                    _index = inputNumbers[_index] == _Check_inputNumbers[0] ? 1 : 0;
                 }
 
                 if (_index > 4)
@@ -358,7 +357,7 @@ public class Puzzle_Piano : Puzzle
 
                 else
                 {
-                    _index = 0;
+                    _index = inputNumbers[_index] == _Check_inputNumbers[0] ? 1 : 0;
                 }
 
                 if (_index > 4)

@@ -115,10 +115,15 @@ public class Shop : MonoBehaviour
         iAPManager = GetComponent<IAPManager>();
 
         // Keeps the shop's counters in step with UserData whenever coins, tickets or items change,
-        // even while this object is inactive.
+        // even while this object is inactive, until it is destroyed.
         UserData.RegisterCoinCountHandler(new vv_Handler(UpdateCoinCount));
         UserData.RegisterTicketCountHandler(new vv_Handler(UpdateTicketCount));
         UserData.RegisterItemCountHandler(new vv_Handler(UpdateItemCount));
+    }
+
+    private void OnDestroy()
+    {
+        UserData.RemoveHandler(UpdateCoinCount, UpdateTicketCount, UpdateItemCount);
     }
 
     private void OnEnable()

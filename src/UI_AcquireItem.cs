@@ -19,6 +19,10 @@ public class UI_AcquireItem : UI
     protected override void OnDisable()
     {
         base.OnDisable();
+        // A pending timed Close would find the buffer empty, and a stale flag would keep the next
+        // item from showing.
+        CancelInvoke("Close");
+        b_showingItemSprite = false;
         item_image.sprite = null;
         itemSprite_buffer.Clear();
         UIManager.instance.CloseSystemMessage();

@@ -232,9 +232,12 @@ public class UI_AskPopup : UI
         {
             // The coin counter is shown only for the open-hint popup.
             silverCoin_text.transform.parent.gameObject.SetActive(type == AskPopupType.openHint);
+            if (type == AskPopupType.openHint)
+                UpdateCoinCount();
         }
         if (type == AskPopupType.quit)
         {
+            buttonImages[0].sprite = buttonColor_sprites[0];
             buttonImages[1].sprite = buttonColor_sprites[1];
         }
         else if (type == AskPopupType.openHint)

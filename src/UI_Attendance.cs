@@ -29,14 +29,16 @@ public class UI_Attendance : UI
         base.OnEnable();
         if (AttendanceManager.instance.IsCanAttendance() == true)
         {
-            // After all seven days are claimed, the next eligible visit clears the count and
-            // unlocks every button.
+            // After all seven days are claimed, the next eligible visit clears the count, unlocks
+            // every button and takes off the old cycle's marks.
             if (AttendanceManager.instance.IsMaxAttendance())
             {
                 AttendanceManager.instance.ResetAttendanceDay();
                 for (int i = 0; i < reward_buttons.Length; i++)
                 {
                     reward_buttons[i].interactable = true;
+                    get_image_objs[i].SetActive(false);
+                    active_image_objs[i].SetActive(false);
                 }
             }
 

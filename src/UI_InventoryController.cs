@@ -99,18 +99,22 @@ public class UI_Inventory : UI
 
         UIManager.instance.ActivePauseButton(true);
         AdsManager.instance.HideBanner();
+        // The melody coroutine stops with the panel, before it turns the music back on; on a scene
+        // change the sound player may already be gone.
+        if (UserData.onBgm && AudioManager.instance != null) AudioManager.instance.OnBgm(true);
     }
 
     public override void Close()
     {
-        // Close first dismisses an open observe panel and stops the melody coroutine; only a
-        // second Close hides the whole inventory.
+        // Close first dismisses an open observe panel and stops the melody coroutine, turning the
+        // music back on; only a second Close hides the whole inventory.
         if (!IsCanClose())
             return;
 
         if (observe_panel.activeInHierarchy)
         {
             this.StopAllCoroutines();
+            if (UserData.onBgm) AudioManager.instance.OnBgm(true);
 
             observe_panel.SetActive(false);
         }

@@ -68,6 +68,8 @@ public class UI_Option : UI_Setting
     /// </summary>
     public void ClickSoundTap()
     {
+        // Slides left running by a click within 0.25 s would keep moving the tabs.
+        StopAllCoroutines();
         // 패널을 닫는 처리
         if (gameInfo_panel.activeInHierarchy) // gameInfo 패널 처리
         {
@@ -130,6 +132,7 @@ public class UI_Option : UI_Setting
     /// </summary>
     public void ClickLanguageTap()
     {
+        StopAllCoroutines();
         if (sound_panel.activeInHierarchy) // sound 패널 처리
         {
             soundTap_button.interactable = true;
@@ -202,6 +205,7 @@ public class UI_Option : UI_Setting
     /// </summary>
     public void ClickGameInfoTap()
     {
+        StopAllCoroutines();
         // 패널을 닫는 처리
         if (sound_panel.activeInHierarchy) // sound 패널 처리
         {
@@ -287,8 +291,8 @@ public class UI_Option : UI_Setting
         string subject = "ESCAPE GAME : THE ROOMS";
         string messageBody = string.Empty;
 
-        // Subject and body are added without URL encoding.
-        Application.OpenURL("mailto:" + emailAddress + "?subject=" + subject+ "&body="+ messageBody);
+        // Subject and body are URL-encoded, as a mailto link needs.
+        Application.OpenURL("mailto:" + emailAddress + "?subject=" + System.Uri.EscapeDataString(subject) + "&body=" + System.Uri.EscapeDataString(messageBody));
     }
 
     public void ClickFacebookButton()

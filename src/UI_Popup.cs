@@ -86,7 +86,7 @@ public class UI_Popup : UI
         switch (LoadingSceneManager.GetCurrentSceneName())
         {
             case "Stage_12":
-                if (connectedObj_popup.name.Equals("Panel_vendingMachine"))
+                if (connectedObj_popup.name.Equals("vendingMachine"))
                 {
                     CancelInvoke();
                     hint_images[4].enabled = false;

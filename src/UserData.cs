@@ -187,6 +187,16 @@ public class UserData
     {
         itemCount_handler = handler;
     }
+
+    /// <summary>
+    /// Takes back handlers registered above, so a destroyed object is no longer called.
+    /// </summary>
+    public static void RemoveHandler(vv_Handler coinHandler, vv_Handler ticketHandler, vv_Handler itemHandler)
+    {
+        coinCount_handler -= coinHandler;
+        ticketCount_handler -= ticketHandler;
+        itemCount_handler -= itemHandler;
+    }
     #endregion
 
     #region 스테이지 상태

@@ -25,6 +25,12 @@ namespace Tests
             return new[] { UserData.coin, UserData.ticket, UserData.shield, UserData.sherlock, UserData.godHand };
         }
 
+        // The days whose button shows its child: 0 the highlight, 1 the claimed mark.
+        static int[] Marked(int child)
+        {
+            return Enumerable.Range(1, 7).Where(d => Find("Button_day" + d).transform.GetChild(child).gameObject.activeSelf).ToArray();
+        }
+
         static void NextDay()
         {
             AttendanceData data = UserData.attendanceData;
@@ -63,7 +69,8 @@ namespace Tests
             Assert.False(Active("Image_questAlarm"));
         }
 
-        // Attendance: opens by itself when due, one reward a day in order, alarm follows.
+        // Attendance: opens by itself when due, one reward a day in order, alarm follows; reopened on the day after the seventh, the
+        // board starts clean.
         [Fact]
         public void Attendance_SevenDaysOfRewards()
         {
@@ -85,6 +92,14 @@ namespace Tests
                 Assert.False(Active("Image_attendanceAlarm"));
             }
             Assert.Equal(7, AttendanceManager.instance.GetAttendanceDay());
+
+            Find<UI_Attendance>("Panel_attendance").Close();
+            AttendanceData data = UserData.attendanceData;
+            data.lastAttendance_dateTime = DateTime.Today.AddDays(-1);
+            UserData.attendanceData = data;
+            Press("Button_attendance");
+            Assert.Equal(new[] { 1 }, Marked(0));
+            Assert.Empty(Marked(1));
         }
 
         // Attendance rules: after day 7 the cycle restarts; same-day and out-of-order claims give nothing.
@@ -135,7 +150,8 @@ namespace Tests
             Assert.Equal(1f, Find<AudioSource>("Bgm").volume);
         }
 
-        // Options: tabs switch panels; credits close with an interstitial; links recorded.
+        // Options: tabs switch panels, and a second click during the slide still leaves each tab in its own slot; credits close with an
+        // interstitial; links recorded.
         [Fact]
         public void Options_TabsCreditsAndLinks()
         {
@@ -166,6 +182,12 @@ namespace Tests
                 Press(link);
             Assert.Equal(4, Recorded.events.Count(e => e.StartsWith("url: ")));
             Assert.Contains(Recorded.events, e => e.StartsWith("url: mailto:"));
+
+            Press("Button_soundTab");
+            Press("Button_languageTab");
+            Engine.Run(0.5f);
+            Assert.Equal(new[] { -380f, -190f, 0f }, new[] { "Button_soundTab", "Button_gameInfoTab", "Button_languageTab" }
+                .Select(tab => Find(tab).transform.localPosition.x));
         }
 
         // Options: a language change is asked, saved, and the title reloads in it.

@@ -443,7 +443,7 @@ namespace Tests
             return lamp;
         }
 
-        // Stage 5: each lamp group sums to a Lights digit; the gray lens taken in lights the RustsLocker digits' cells.
+        // Stage 5: each lamp group sums to a Lights digit; the gray lens taken in lights the RustsLocker digits' cells, until the light goes off.
         [Fact]
         public void Stage5_LampsAndLensShowDigits()
         {
@@ -465,6 +465,8 @@ namespace Tests
             Assert.False(Inventory.instance.IsExistItem("Item_graylens"));
             Find("LensMachine").SendMessage("ShowLight");
             Assert.Equal(new[] { 1, 3, 5, 8 }, Enumerable.Range(0, 9).Where(i => cells[i].activeSelf));
+            Find("LensMachine").SendMessage("ShowLight");
+            Assert.Empty(Enumerable.Range(0, 9).Where(i => cells[i].activeSelf));
         }
 
         static void Light(Obj_LampLight lamps, params int[] order)

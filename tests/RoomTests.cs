@@ -1,6 +1,7 @@
 using System.Linq;
 using StandIn;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using static Example.Widgets;
@@ -45,6 +46,14 @@ namespace Tests
 
         static Vector3 CameraPos => Find("Main Camera").transform.localPosition;
 
+        // One frame of one touch on the screen's middle row, over the UI or not.
+        static void Touch(TouchPhase phase, float x, float dx, bool overUI)
+        {
+            EventSystem.current.pointerOverUI = overUI;
+            Engine.SetTouches(new Touch { phase = phase, position = new Vector2(x, 540f), deltaPosition = new Vector2(dx, 0f) });
+            Engine.Step();
+        }
+
         static System.Collections.Generic.List<string> Effects => Find("Effect").GetComponent<AudioSource>().played;
 
         // Stage start: data and empty inventory, start effect, opening story, then play; over 10 no story.
@@ -78,7 +87,8 @@ namespace Tests
             Assert.All(Ids(), id => Assert.Equal(0, id));
         }
 
-        // A tap runs the object's rule: refused with its message without the item, opens and reveals with it; drags pan within the room.
+        // A tap runs the object's rule: refused with its message without the item, opens and reveals with it; a box toggles what it
+        // still hides; drags pan within the room, and not when the touch began over the UI.
         [Fact]
         public void Search_TapRunsRuleAndDragPansClamped()
         {
@@ -86,6 +96,8 @@ namespace Tests
             {
                 Obj_Item claw = Thing<Obj_Item>("Item_claw", 2f, active: false);
                 Thing<Obj_Normal>("SackStorage", 2f, false).Set("b_canEnableSprite", true).Set("hided_Obj_Items", new[] { claw });
+                Obj_Item[] pair = { Thing<Obj_Item>("Item_wheel", -3f, active: false), Thing<Obj_Item>("Item_toyCar", -4.5f, active: false) };
+                Thing<Obj_Normal_repeat>("Box", -1.5f, false).Set("hided_Obj_Items", pair);
             });
             Tap("SackStorage");
             Assert.True(Active("Panel_systemMessage"));
@@ -97,6 +109,23 @@ namespace Tests
             Assert.True(Shown("SackStorage") && Active("Item_claw"));
             Assert.False(Inv.IsExistUsingItem());
 
+            Tap("Box");
+            Assert.True(Active("Item_wheel") && Active("Item_toyCar"));
+            Tap("Item_wheel");
+            Engine.Run(1.3f);
+            Tap("Box");
+            Assert.False(Active("Item_toyCar"));
+            Tap("Box");
+            Assert.True(Active("Item_toyCar"));
+
+            Touch(TouchPhase.Began, 1200f, 0f, true);
+            Touch(TouchPhase.Moved, 1100f, -100f, false);
+            Touch(TouchPhase.Moved, 1000f, -100f, false);
+            Touch(TouchPhase.Ended, 1000f, 0f, false);
+            Engine.SetTouches();
+            Engine.Step();
+            Assert.Equal((0f, 0f), (CameraPos.x, CameraPos.y));
+
             // The camera follows the touch's previous position, so it pans 4 of the drag's 5 moves.
             Drag(new Vector2(960f, 540f), new Vector2(760f, 540f));
             Assert.Equal(1.28f, CameraPos.x, 3);
@@ -105,7 +134,8 @@ namespace Tests
             Assert.Equal(3.33f - 5.4f, CameraPos.y, 3);
         }
 
-        // A tapped item goes to the first empty slot with its acquire effect, not through an open panel; the yellow key needs the tongs in use.
+        // A tapped item goes to the first empty slot with its acquire effect, not through an open panel, and the next one shows after the
+        // back key closed it; the yellow key needs the tongs in use.
         [Fact]
         public void PickUp_FirstEmptySlotAndToolRule()
         {
@@ -126,8 +156,11 @@ namespace Tests
             Assert.True(Active("Panel_acquireItem"));
             Assert.Equal("Item_driver", Find<Image>("Image_acquiredItem").sprite.name);
             Assert.True(Recorded.Has("sound", "acquireItem"));
+            Engine.Run(0.3f);
+            BackButtonController.CloseCurrentShowingUI();
+            Assert.False(Active("Panel_acquireItem"));
 
-            Engine.Run(1.3f);
+            Engine.Run(1f);
             Tap("Item_yellowKey");
             Assert.True(Active("Item_yellowKey"));
             Assert.False(Inv.IsExistItem("Item_yellowKey"));
@@ -136,6 +169,38 @@ namespace Tests
             Tap("Item_yellowKey");
             Assert.False(Active("Item_yellowKey"));
             Assert.Equal(7, Ids()[2]);
+            Assert.True(Active("Panel_acquireItem"));
+            Assert.Equal("Item_yellowKey", Find<Image>("Image_acquiredItem").sprite.name);
+        }
+
+        // Stage 10: angles are read as the engine reports them, 0 to 360 with a little float drift. A middle lamp just below zero is
+        // level for the switch; frames left just below their quarter turns still open the door.
+        [Fact]
+        public void Stage10_LampsAndFramesTakeDriftedAngles()
+        {
+            Obj_Door door = null;
+            Stage(10, () =>
+            {
+                Obj_Normal_repeat[] lamps = { Thing<Obj_Normal_repeat>("Lamp", -4.5f), Thing<Obj_Normal_repeat>("Lamp_1", -3f), Thing<Obj_Normal_repeat>("Lamp_2", -1.5f) };
+                lamps[1].transform.localEulerAngles = new Vector3(0f, 0f, -3f);
+                Obj("Glow", Thing<Obj_ActiveChild>("LampSwitch", 0f).Set("affectedObjs", lamps).Set("b_activeChild", true).transform, false);
+                Obj_Normal_repeat[] frames = Enumerable.Range(0, 4).Select(i => Thing<Obj_Normal_repeat>("Frame_" + i, 1.5f * (i + 1))).ToArray();
+                foreach (Obj_Normal_repeat frame in frames)
+                    frame.transform.localEulerAngles = new Vector3(0f, 0f, -0.01f);
+                door = Door("Door_frames", -3f, "Next");
+                frames[0].Set("affectedObjs", frames.Concat(new Obj[] { door }).ToArray());
+            });
+            foreach (string lamp in new[] { "Lamp", "Lamp", "Lamp_2" })
+                Tap(lamp);
+            Tap("LampSwitch");
+            Assert.True(Active("Glow"));
+            Assert.True(Recorded.Has("sound", "Stage_10_Sound_12"));
+
+            foreach (string frame in new[] { "Frame_1", "Frame_2", "Frame_2", "Frame_3", "Frame_3", "Frame_3", "Frame_0", "Frame_0", "Frame_0" })
+                Tap(frame);
+            Assert.False(Shown("Door_frames"));
+            Tap("Frame_0");
+            Assert.True(Shown("Door_frames") && Active("Opened"));
         }
 
         // The inventory panel: combine two, dismantle one, observe a note and an item, use (equip).
@@ -176,6 +241,25 @@ namespace Tests
             Image equip = Find<Image>("Image_equip");
             Assert.True(equip.enabled);
             Assert.Equal("Item_knife", equip.sprite.name);
+
+            // The music box's melody mutes the music; closing the observe panel or the inventory during it brings the music back.
+            Stage(11);
+            Give("Item_orgol2");
+            AudioSource bgm = Find<AudioSource>("Bgm");
+            foreach (bool back in new[] { false, true })
+            {
+                Press("Button_inventory");
+                Press("Button_slot0");
+                Press("Button_observe");
+                Engine.Run(1.5f);
+                Assert.Equal(0f, bgm.volume);
+                if (back)
+                    BackButtonController.CloseCurrentShowingUI();
+                else
+                    Press("Button_close");
+                Assert.Equal(1f, bgm.volume);
+                Press("Button_close");
+            }
         }
 
         // Doors: Next opens, then moves to room 2 under the fade; the locked clear door needs the key, then clears.

@@ -39,6 +39,13 @@ namespace Tests
             Assert.False(Active("Panel_askPopup"));
             Assert.True(Active("Coins"));
             Assert.False(Active("Items"));
+
+            // A shop left behind by a scene change is told of no later count.
+            UnityEngine.UI.Text shield = Find<UnityEngine.UI.Text>("Text_shield");
+            Load("TitleScene");
+            Load("StageSelectScene");
+            UserData.shield = 9;
+            Assert.Equal("4", shield.text);
         }
 
         // Job 7: an approved purchase grants the product; remove-ads is saved and ads stop.

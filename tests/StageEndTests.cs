@@ -52,6 +52,15 @@ namespace Tests
             Engine.Run(4f);
             Assert.False(Is(GameState.Dead));
             Assert.True(Active("Panel_story") && Active("Rubble") && !Active("Fuse"));
+
+            // The god hand in room 3 puts the fuse out.
+            Stage(6, DynamiteRoom);
+            Light();
+            Engine.Run(1f);
+            Find("DynamiteLight").SendMessage("UseGodHand");
+            Engine.Run(5.5f);
+            Assert.False(Is(GameState.Dead));
+            Assert.True(Active("Rubble"));
         }
 
         // Stage 7: smoke clears 5 s after it shows; the spider kills at 7.5 s without the item.

@@ -140,6 +140,8 @@ namespace UnityEngine
 
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 
+        public static int RoundToInt(float f) { return (int)Math.Round(f); }
+
         /// <summary>
         /// Loops t so that it is never larger than length and never smaller than 0.
         /// </summary>
