@@ -466,7 +466,7 @@ namespace Tests
             Find("LensMachine").SendMessage("ShowLight");
             Assert.Equal(new[] { 1, 3, 5, 8 }, Enumerable.Range(0, 9).Where(i => cells[i].activeSelf));
             Find("LensMachine").SendMessage("ShowLight");
-            Assert.Empty(Enumerable.Range(0, 9).Where(i => cells[i].activeSelf));
+            Assert.DoesNotContain(cells, cell => cell.activeSelf);
         }
 
         static void Light(Obj_LampLight lamps, params int[] order)
