@@ -61,6 +61,7 @@ public class UI_Inventory : UI
     private AudioClip dismantle_audioClip;
 
     int[] m_OrgolSound = new int[5];
+    bool b_playingOrgolSound = false;
 
     /// <summary>
     /// Each slot image and note object must have its target Image or Text as child 0, or
@@ -99,9 +100,8 @@ public class UI_Inventory : UI
 
         UIManager.instance.ActivePauseButton(true);
         AdsManager.instance.HideBanner();
-        // The melody coroutine stops with the panel, before it turns the music back on; on a scene
-        // change the sound player may already be gone.
-        if (UserData.onBgm && AudioManager.instance != null) AudioManager.instance.OnBgm(true);
+        // The melody coroutine stops with the panel, before it turns the music back on.
+        ResumeBgmAfterOrgolSound();
     }
 
     public override void Close()
@@ -114,7 +114,7 @@ public class UI_Inventory : UI
         if (observe_panel.activeInHierarchy)
         {
             this.StopAllCoroutines();
-            if (UserData.onBgm) AudioManager.instance.OnBgm(true);
+            ResumeBgmAfterOrgolSound();
 
             observe_panel.SetActive(false);
         }
@@ -124,6 +124,18 @@ public class UI_Inventory : UI
         }
     }
     
+    /// <summary>
+    /// Turns the music back on when the melody was cut off before it could; music muted by anything
+    /// else is left alone. On a scene change the sound player may already be gone.
+    /// </summary>
+    private void ResumeBgmAfterOrgolSound()
+    {
+        if (!b_playingOrgolSound)
+            return;
+        b_playingOrgolSound = false;
+        if (UserData.onBgm && AudioManager.instance != null) AudioManager.instance.OnBgm(true);
+    }
+
     private void ActiveUseButton(bool b_active) { use_button.interactable = b_active; }
     private void ActiveCombinationButton(bool b_active) { combination_button.interactable = b_active; }
     private void ActiveDismantleButton(bool b_active) { dismantle_button.interactable = b_active; }
@@ -315,6 +327,7 @@ public class UI_Inventory : UI
         // Music is muted while the five notes play one second apart, then turned back on only if
         // the player has music enabled.
         AudioManager.instance.OnBgm(false);
+        b_playingOrgolSound = true;
 
         int _index = 0;
         while (true)
@@ -325,6 +338,7 @@ public class UI_Inventory : UI
 
             if(_index == m_OrgolSound.Length)
             {
+                b_playingOrgolSound = false;
                 if(UserData.onBgm)
                 {
                     AudioManager.instance.OnBgm(true);

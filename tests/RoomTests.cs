@@ -260,6 +260,11 @@ namespace Tests
                 Assert.Equal(1f, bgm.volume);
                 Press("Button_close");
             }
+            // Music muted by something else, as the piano does, stays muted when the inventory closes with no melody cut off.
+            AudioManager.instance.OnBgm(false);
+            Press("Button_inventory");
+            Press("Button_close");
+            Assert.Equal(0f, bgm.volume);
         }
 
         // Doors: Next opens, then moves to room 2 under the fade; the locked clear door needs the key, then clears.
