@@ -32,6 +32,10 @@ public class UI_AskPopup : UI
 
     AskPopupType m_type;
     /// <summary>
+    /// The second button's sprite as the scene sets it, put back after the quit popup recolours it.
+    /// </summary>
+    Sprite m_secondButton_sprite;
+    /// <summary>
     /// Set from outside. When true, the next first-button press clears it and leaves the popup
     /// open, for non-item types only.
     /// </summary>
@@ -39,6 +43,11 @@ public class UI_AskPopup : UI
 
     private event vv_Handler firstButtonHandler;
     private event vv_Handler secondButtonHandler;
+
+    void Awake()
+    {
+        m_secondButton_sprite = buttonImages[1].sprite;
+    }
 
     public void Show(AskPopupType type, vv_Handler firstButtonHandler, vv_Handler secondButtonHandler = null)
     {
@@ -235,6 +244,7 @@ public class UI_AskPopup : UI
             if (type == AskPopupType.openHint)
                 UpdateCoinCount();
         }
+        buttonImages[1].sprite = m_secondButton_sprite;
         if (type == AskPopupType.quit)
         {
             buttonImages[0].sprite = buttonColor_sprites[0];
