@@ -23,8 +23,8 @@ public static class AskPopupManager
             AskPopupMessage message;
             message = new AskPopupMessage();
             message.text = XmlManager.instance.LoadAskPopupDataByIndex(i);
-            message.firstBtn_text = XmlManager.instance.LoadAskPopupDataByIndex(i);
-            message.secondBtn_text = XmlManager.instance.LoadAskPopupDataByIndex(i);
+            message.firstBtn_text = XmlManager.instance.LoadAskPopupDataByIndex(i, "FirstBtn");
+            message.secondBtn_text = XmlManager.instance.LoadAskPopupDataByIndex(i, "SecondBtn");
             askPopup_dictionary.Add((AskPopupType)i, message);
         }
     }

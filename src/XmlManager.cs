@@ -178,6 +178,14 @@ public class XmlManager
         return GetText(GetGameData("AskPopup").SelectNodes("AskPopup")[index]);
     }
 
+    /// <summary>
+    /// button is FirstBtn or SecondBtn: that button's label in the current language.
+    /// </summary>
+    public string LoadAskPopupDataByIndex(int index, string button)
+    {
+        return GetText(GetGameData("AskPopup").SelectNodes("AskPopup")[index][button]);
+    }
+
     public int GetQuestDataCount()
     {
         return GetGameData("Quest").SelectNodes("*").Count;

@@ -59,6 +59,7 @@ namespace Tests
             Assert.Equal("French", XmlManager.instance.LoadSavedData("Option", "Language"));
             Assert.Equal(5, QuestManager.instance.GetQuestMaxProgressVal(QuestType.Ticket_05));
             Assert.Equal("Quit the game?", AskPopupManager.GetAskPopupMessage(AskPopupType.quit).text);
+            Assert.Equal("Yes", AskPopupManager.GetAskPopupMessage(AskPopupType.quit).firstBtn_text);
             Assert.True(Recorded.Has("ad", "banner hidden"));
             Assert.True(Recorded.Has("achievement", "signed in"));
             Assert.Equal("Title_French", Find<Image>("Image_title").sprite.name);
