@@ -7,19 +7,19 @@ public class AdMob {
     InterstitialAd interstitial;
     RewardBasedVideoAd rewardBasedVideo;
 
-    bool m_isGDPR;
+    bool m_allowPersonalizedAds;
 
     public AdMob () { }
 
     public void RequestAd () {
         // An empty key means no choice has been stored yet, and it is treated the same as consent.
-        string consentKey = PlayerPrefs.GetString ("GDPR");
+        string storedConsent = PlayerPrefs.GetString ("GDPR");
 
-        if (consentKey.Equals (string.Empty) || consentKey.Equals ("YES")) {
-            m_isGDPR = true;
+        if (storedConsent.Equals (string.Empty) || storedConsent.Equals ("YES")) {
+            m_allowPersonalizedAds = true;
         }
-        else if (consentKey.Equals ("NO")) {
-            m_isGDPR = false;
+        else if (storedConsent.Equals ("NO")) {
+            m_allowPersonalizedAds = false;
         }
 
         // Reward videos are still loaded for remove-ads buyers; only banner and interstitial are
@@ -46,7 +46,7 @@ public class AdMob {
         bannerView = new BannerView (adUnitId, AdSize.SmartBanner, AdPosition.Bottom);
 
         AdRequest request = null;
-        if (m_isGDPR) {
+        if (m_allowPersonalizedAds) {
             request = new AdRequest.Builder().Build();
         }
         else {
@@ -63,7 +63,7 @@ public class AdMob {
         bannerView = new BannerView(adUnitId, AdSize.SmartBanner, AdPosition.Bottom);
 
         AdRequest request = null;
-        if (m_isGDPR) {
+        if (m_allowPersonalizedAds) {
             request = new AdRequest.Builder().Build();
         }
         else {
@@ -107,7 +107,7 @@ public class AdMob {
         interstitial.OnAdClosed += Interstitial_OnAdClosed;
 
         AdRequest request = null;
-        if (m_isGDPR) {
+        if (m_allowPersonalizedAds) {
             request = new AdRequest.Builder().Build();
         }
         else {
@@ -127,7 +127,7 @@ public class AdMob {
         interstitial.OnAdClosed += Interstitial_OnAdClosed;
 
         AdRequest request = null;
-        if (m_isGDPR) {
+        if (m_allowPersonalizedAds) {
             request = new AdRequest.Builder().Build();
         }
         else {
@@ -161,7 +161,7 @@ public class AdMob {
         string adUnitId = "ca-app-pub-3940256099942544/5224354917";
 
         AdRequest request = null;
-        if (m_isGDPR) {
+        if (m_allowPersonalizedAds) {
             request = new AdRequest.Builder().Build();
         }
         else {
@@ -175,7 +175,7 @@ public class AdMob {
         string adUnitId = "YOUR_REWARDED_AD_UNIT_ID";
 
         AdRequest request = null;
-        if (m_isGDPR) {
+        if (m_allowPersonalizedAds) {
             request = new AdRequest.Builder().Build();
         }
         else {

@@ -13,11 +13,11 @@ public class GDPR_Manager : MonoBehaviour {
 			|| Application.systemLanguage == SystemLanguage.Chinese || Application.systemLanguage == SystemLanguage.ChineseSimplified || Application.systemLanguage == SystemLanguage.ChineseTraditional) {
 			SceneManager.LoadScene("TitleScene");
 		} else {
-			string mGDPR = PlayerPrefs.GetString("GDPR");
+			string storedConsent = PlayerPrefs.GetString("GDPR");
 
 			// An empty stored value means no answer yet; any saved answer, yes or no, skips the
 			// popup.
-			if (mGDPR.Equals(string.Empty)) { 
+			if (storedConsent.Equals(string.Empty)) { 
 
 				m_Popup.SetActive(true);
 
