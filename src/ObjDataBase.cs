@@ -40,11 +40,11 @@ public class ObjDataBase
         defaultMessage_dic.Clear();
         objMessage_dic.Clear();
 
-        string[] str = XmlManager.instance.LoadDefaultMessages();
+        string[] defaultMessages = XmlManager.instance.LoadDefaultMessages();
 
-        for (int i = 0; i < str.Length; i++)
+        for (int i = 0; i < defaultMessages.Length; i++)
         {
-            defaultMessage_dic.Add(i, str[i]);
+            defaultMessage_dic.Add(i, defaultMessages[i]);
         }
 
         for (int i = 0; i < XmlManager.instance.GetObjMessageDataCount(); i++)
