@@ -109,7 +109,7 @@ public class Obj_LensMachine : Obj
             {
                 // Each solution digit '1' to '9' becomes index 0 to 8; e.g. '5' lights popup 4, and
                 // turning the light off hides it again. Any other character indexes out of range.
-                lensLightPopup_light_objs[(int)(solution[i] - '1')].SetActive(b_onLight);
+                lensLightPopup_light_objs[solution[i] - '1'].SetActive(b_onLight);
             }
         }
         else
