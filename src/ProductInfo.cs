@@ -27,7 +27,7 @@ public class ProductInfo : MonoBehaviour
         productName_text = transform.GetChild(0).GetComponent<Text>();
         productInfo_text = transform.GetChild(1).GetComponent<Text>();
 
-        if (UserData.language == 0)
+        if (UserData.language == Language.Korea)
         {
             productName_text.text = XmlManager.instance.LoadShopData("ItemInfo/" + type.ToString(), "Product_Korea");
             productInfo_text.text = XmlManager.instance.LoadShopData("ItemInfo/" + type.ToString(), "Info_Korea");
