@@ -132,35 +132,35 @@ public class Puzzle_TreasureBox : Puzzle
                 return;
             }
 
-            int b_point = GetBlackPoint();
+            int blackPoint = GetBlackPoint();
 
             if(colorBlocks[point].IsColor(Color.blue))
             {
                 b_selected = false;
-                colorBlocks[b_point].Select(false);
+                colorBlocks[blackPoint].Select(false);
 
                 // A blue block moves right into the gap, so the gap must be after it by 1 or 2.
                 // For example, blue at 1 with the gap at 3 is allowed, and blue at 0 with the gap
                 // at 3 is not.
-                if(b_point < point || b_point - point > 2)
+                if(blackPoint < point || blackPoint - point > 2)
                 {
                     return;
                 }
 
-                colorBlocks[b_point].SetColor(Color.blue);
+                colorBlocks[blackPoint].SetColor(Color.blue);
                 colorBlocks[point].SetColor(Color.black);
             }
             else if(colorBlocks[point].IsColor(Color.yellow))
             {
                 b_selected = false;
-                colorBlocks[b_point].Select(false);
+                colorBlocks[blackPoint].Select(false);
 
-                if(b_point > point || point - b_point > 2)
+                if(blackPoint > point || point - blackPoint > 2)
                 {
                     return;
                 }
 
-                colorBlocks[b_point].SetColor(Color.yellow);
+                colorBlocks[blackPoint].SetColor(Color.yellow);
                 colorBlocks[point].SetColor(Color.black);
             }
 
@@ -189,13 +189,13 @@ public class Puzzle_TreasureBox : Puzzle
     /// </summary>
     bool IsCanMove()
     {
-        int b_point = GetBlackPoint();
+        int blackPoint = GetBlackPoint();
 
-        if(b_point < 3 && colorBlocks[b_point + 1].IsColor(Color.blue) && colorBlocks[b_point + 2].IsColor(Color.blue))
+        if(blackPoint < 3 && colorBlocks[blackPoint + 1].IsColor(Color.blue) && colorBlocks[blackPoint + 2].IsColor(Color.blue))
         {
             return false;
         }
-        else if(b_point > 3 && colorBlocks[b_point - 1].IsColor(Color.yellow) && colorBlocks[b_point - 2].IsColor(Color.yellow))
+        else if(blackPoint > 3 && colorBlocks[blackPoint - 1].IsColor(Color.yellow) && colorBlocks[blackPoint - 2].IsColor(Color.yellow))
         {
             return false;
         }
