@@ -51,26 +51,26 @@ public class Puzzle_MagicSquare : Puzzle //빙고 퍼즐
     {
         // Only rows and columns are checked, not diagonals; 15 is the sum of 1 to 9 divided by
         // three rows.
-        for (int i = 0, count = 0; i < board.GetLength(0); i++)
+        for (int i = 0, sum = 0; i < board.GetLength(0); i++)
         {
-            count = 0;
+            sum = 0;
             for (int j = 0; j < board.GetLength(1); j++)
             {
-                count += board[i, j];
+                sum += board[i, j];
             }
-            if (count != 15)
+            if (sum != 15)
             {
                 return false;
             }
         }
-        for (int i = 0, count = 0; i < board.GetLength(0); i++)
+        for (int i = 0, sum = 0; i < board.GetLength(0); i++)
         {
-            count = 0;
+            sum = 0;
             for (int j = 0; j < board.GetLength(1); j++)
             {
-                count += board[j, i];
+                sum += board[j, i];
             }
-            if (count != 15)
+            if (sum != 15)
             {
                 return false;
             }
