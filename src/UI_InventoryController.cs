@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// m_isUnLock is a struct; Select flips b_selected on a copy, so callers must write the slot back
+/// Slot is a struct; Select flips b_selected on a copy, so callers must write the slot back
 /// for the change to stick.
 /// </summary>
 struct Slot
