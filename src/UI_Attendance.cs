@@ -15,8 +15,8 @@ public class UI_Attendance : UI
     void Awake()
     {
         // Fixed at 7 slots, so no more than seven reward buttons can be used.
-        active_image_objs = new GameObject[7];
-        get_image_objs = new GameObject[7];
+        active_image_objs = new GameObject[AttendanceManager.MAX_ATTENDANCE_DAY];
+        get_image_objs = new GameObject[AttendanceManager.MAX_ATTENDANCE_DAY];
         for (int i = 0; i < reward_buttons.Length; i++)
         {
             active_image_objs[i] = reward_buttons[i].transform.GetChild(0).gameObject;
