@@ -178,19 +178,19 @@ public class StoryManager : MonoBehaviour
     /// fills in the whole line at once and is used up, so it does not also skip the wait that
     /// follows.
     /// </summary>
-    IEnumerator TextEffect(StoryData textBuffer)
+    IEnumerator TextEffect(StoryData storyLine)
     {
         int curTextLength = 0;
         var textDelay = new WaitForSeconds(0.05f);
-        while (curTextLength < textBuffer.data.Length)
+        while (curTextLength < storyLine.data.Length)
         {
             if (b_isClick == true)
             {
                 b_isClick = false;
-                speaker_data_text.text = textBuffer.data;
+                speaker_data_text.text = storyLine.data;
                 yield break;
             }
-            speaker_data_text.text = textBuffer.data.Substring(0, curTextLength + 1);
+            speaker_data_text.text = storyLine.data.Substring(0, curTextLength + 1);
             curTextLength++;
             yield return textDelay;
         }
