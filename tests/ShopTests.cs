@@ -14,7 +14,7 @@ namespace Tests
             Assert.True(Press("Button_yes"));
         }
 
-        // Job 6: coins buy items; too few coins shows the shortage popup whose yes opens the coin tab.
+        // Coins buy items; too few coins shows the shortage popup whose yes opens the coin tab.
         [Fact]
         public void BuyItem_SpendsCoinsOrShowsShortage()
         {
@@ -48,7 +48,7 @@ namespace Tests
             Assert.Equal("4", shield.text);
         }
 
-        // Job 7: an approved purchase grants the product; remove-ads is saved and ads stop.
+        // An approved purchase grants the product; remove-ads is saved and ads stop.
         [Fact]
         public void BuyProduct_ApprovedGrantsAndRemovesAds()
         {
@@ -87,7 +87,7 @@ namespace Tests
             Assert.DoesNotContain(Recorded.events, e => e == "ad: banner shown" || e == "ad: interstitial shown");
         }
 
-        // Job 8: the free-coin ad pays its reward, starts the 90 s countdown, advances quests and achievements.
+        // The free-coin ad pays its reward, starts the 90 s countdown, advances quests and achievements.
         [Fact]
         public void FreeCoinAd_RewardsAndCoolsDown()
         {
